@@ -614,7 +614,8 @@ public class DALTELIO_Item : MonoBehaviour
                 //播放success动画
                 StartCoroutine(Func_播放Success动画());
                 // Spawns the chosen character at the first point of the current checkpoint's map,
-                // half a unit up.
+                // half a unit up, in place of the runner there.
+                Destroy(GameRoot.Instance.player.gameObject);
                 GameRoot.Instance.player = UnityEngine.Object.Instantiate(GameRoot.Instance.Func_根据动物类型加载prefab(type), GameRoot.Instance.cur_new_map[GameRoot.Instance.count_存盘点].arr[0].pos + Vector3.up * 0.5f, Quaternion.Euler(Vector3.zero));
                 GameRoot.Instance.Cur_Player_Type = type;
 
@@ -652,6 +653,7 @@ public class DALTELIO_Item : MonoBehaviour
                 //播放success动画
                 StartCoroutine(Func_播放Success动画());
                 // Same as picking an opened item, but the character is spawned turned 180 degrees.
+                Destroy(GameRoot.Instance.player.gameObject);
                 GameRoot.Instance.player = UnityEngine.Object.Instantiate(GameRoot.Instance.Func_根据动物类型加载prefab(type), GameRoot.Instance.cur_new_map[GameRoot.Instance.count_存盘点].arr[0].pos + Vector3.up * 0.5f, Quaternion.Euler(Vector3.up * 180));
                 GameRoot.Instance.Cur_Player_Type = type;
 

@@ -86,6 +86,13 @@ public class MainUIRoot : MonoBehaviour
         DDEvent.AddListener(this, GameEventType.进入下一关,Func_下一关的UI显示);
         DDEvent.AddListener(this, GameEventType.完成一个地图单元, Func_进度条动画);
         DDEvent.AddListener(this, GameEventType.吃食物, Func_吃食物);
+        DDEvent.AddListener(this, GameEventType.角色购买消息, Func_角色购买);
+    }
+
+    // Food spent on a character; the food eaten in this run is not saved yet, so it is added.
+    private void Func_角色购买(object obj)
+    {
+        text_food.text = (GamePref.sInstance.Food_Count + GameRoot.Instance.player.eat_food).ToString();
     }
 
     private void Func_下一关的UI显示(object obj)
@@ -171,7 +178,7 @@ public class MainUIRoot : MonoBehaviour
     /// Parks the buttons below the screen and the map view off the right edge so the following
     /// moves slide them in.
     /// </summary>
-    private void Func_设置按钮回到原来的位置()
+    public void Func_设置按钮回到原来的位置()
     {
         Setting.localPosition = DDPositionAt.getPositionAt(0.15f, -0.5f, true);
         this.ChangePlayer.localPosition = DDPositionAt.getPositionAt(0.375f, -0.5f, true);

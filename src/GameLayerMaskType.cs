@@ -1,0 +1,5 @@
+public enum GameLayerMaskType
+{
+    main,
+    head_frame,
+}

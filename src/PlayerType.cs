@@ -1,0 +1,36 @@
+/// <summary>
+/// The characters, in the order of their slots in the character screen and in PlayerItemStr.
+/// </summary>
+public enum PlayerType
+{
+    _0,
+    Cat,
+    Dog,
+    Owl,
+    Rat,
+    Turtle,
+    Chicken,
+    penguin,
+    cube_bear,
+    cube_cat,
+    cube_cow,
+    cube_dog,
+    cube_fox,
+    cube_goat,
+    cube_goral,
+    cube_hippopotamus,
+    cube_koala,
+    cube_lion,
+    cube_monkey,
+    cube_orangutan,
+    cube_panda,
+    cube_pig,
+    cube_rabbit,
+    cube_raccoon,
+    cube_rhino,
+    cube_sheep,
+    cube_sloth,
+    cube_tiger,
+    cube_turtle,
+    cube_wolf,
+}

@@ -84,11 +84,7 @@ public class GameRoot : MonoBehaviour
 
         // The selected character is the slot saved as '3'.
         Cur_Player_Type = (PlayerType)Mathf.Max(GamePref.sInstance.PlayerItemStr.IndexOf('3'), 0);
-        player = Instantiate(Func_根据动物类型加载prefab(Cur_Player_Type), cur_map[0].pos + Vector3.up * 0.5f, Quaternion.identity);
-        player.Func_根据关卡等级设置初始速度();
-        player.Func_start界面动画();
-        gameshadow.Func_设置阴影跟随的角色(player);
-        DALTELIO_Camera.Instance.target = player.transform;
+        Func_生成角色();
 
         if (weather != null)
         {
@@ -96,9 +92,22 @@ public class GameRoot : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The selected runner on the level's first start, idling, with the shadow and the camera on it.
+    /// </summary>
+    void Func_生成角色()
+    {
+        player = Instantiate(Func_根据动物类型加载prefab(Cur_Player_Type), cur_map[0].pos + Vector3.up * 0.5f, Quaternion.identity);
+        player.Func_根据关卡等级设置初始速度();
+        player.Func_start界面动画();
+        gameshadow.Func_设置阴影跟随的角色(player);
+        DALTELIO_Camera.Instance.target = player.transform;
+    }
+
     void Update()
     {
-        // Only a tap on the screen counts: not on a button, not under the character screen.
+        // Only a tap on the screen counts: not on a button, not under the character screen; after a
+        // failure, once the end screen shows.
         if (!Input.GetMouseButtonDown(0) || EventSystem.current.currentSelectedGameObject != null
             || SceneManager.GetSceneByName(DALTELIO_SceneName.player).isLoaded)
         {
@@ -109,7 +118,7 @@ public class GameRoot : MonoBehaviour
         {
             Func_开始游戏();
         }
-        else if (Cur_State == GameState.End)
+        else if (Cur_State == GameState.End && MainUIRoot.Instance.tap_to_rePlay.gameObject.activeInHierarchy)
         {
             Func_重玩当前地图();
         }
@@ -120,13 +129,18 @@ public class GameRoot : MonoBehaviour
         Cur_State = GameState.Game;
         MainUIRoot.Instance.Func_setting按钮的子物体为初始状态();
         Func_显示游戏界面();
+        Func_停止待机动画();
+        DALTELIO_Camera.Instance.target = player.transform;
+        StartCoroutine(Func_热身后开跑());
+    }
 
+    void Func_停止待机动画()
+    {
         player.circle = false;
         if (player.cor_开始界面动画 != null)
         {
             player.StopCoroutine(player.cor_开始界面动画);
         }
-        StartCoroutine(Func_热身后开跑());
     }
 
     IEnumerator Func_热身后开跑()
@@ -226,6 +240,7 @@ public class GameRoot : MonoBehaviour
         MainUIRoot.Instance.Func_setting按钮的子物体为初始状态();
         Func_显示游戏界面();
 
+        Func_停止待机动画();
         player.transform.position = pos + Vector3.up * 0.5f;
         player.rigi.velocity = Vector3.zero;
         player.Func_重置状态();
@@ -277,7 +292,7 @@ public class GameRoot : MonoBehaviour
     }
 
     /// <summary>
-    /// The saved level built anew from the origin, as after the level is reset.
+    /// The saved level built anew from the origin with a new runner, as after the level is reset.
     /// </summary>
     public void Func_重建关卡()
     {
@@ -290,11 +305,9 @@ public class GameRoot : MonoBehaviour
         Count_失败次数 = 0;
         Func_生成关卡(null);
 
-        if (Cur_State == GameState.StartGame)
-        {
-            player.transform.position = cur_map[0].pos + Vector3.up * 0.5f;
-            player.Func_根据关卡等级设置初始速度();
-        }
+        // A new runner: its Start finds the tutorial's hints when the level is 1 again.
+        Destroy(player.gameObject);
+        Func_生成角色();
         DDEvent.SendEvent(GameEventType.进入下一关, null);
     }
 

@@ -75,6 +75,8 @@ public class MainUIRoot : MonoBehaviour
     {
         Func_初始化坐标();
         StartCoroutine(Func_首页动画());
+        // ban_music shows the saved choice from the start.
+        ban_music.SetActive(!DDPool.GetMusicEnabled());
 
         cur_level.text = GamePref.sInstance.CurrentLevel.ToString();
         next_level.text = (GamePref.sInstance.CurrentLevel + 1).ToString();

@@ -236,6 +236,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.KillAll();
             DD.DDEvent.Reset();
             DD.DDIap.sInstance = new DD.DDIap();
+            DD.DDAd.sInstance = new DD.DDAd();
             Time.now = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;

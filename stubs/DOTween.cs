@@ -15,7 +15,7 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     /// <summary>OutQuad is the default. Flash's overshoot is its number of flashes.</summary>
-    public enum Ease { Unset, Linear, OutQuad, OutBack, Flash }
+    public enum Ease { Linear, OutQuad, OutBack, Flash }
 
     public enum LoopType { Restart, Yoyo }
 

@@ -42,7 +42,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.log.Add(Convert.ToString(message)); }
-        public static void LogWarning(object message) { Host.log.Add("Warning: " + message); }
         public static void LogError(object message) { Host.log.Add("Error: " + message); }
         public static void LogException(Exception exception) { Host.log.Add("Exception: " + exception); }
     }
@@ -119,8 +118,6 @@ namespace UnityEngine
                 return data;
             }
         }
-
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
 
         public static int GetInt(string key, int defaultValue = 0)
         {

@@ -80,8 +80,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>A RectTransform among the types makes it a UI object.</summary>
         public GameObject(string name, params Type[] components)
         {

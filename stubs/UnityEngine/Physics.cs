@@ -48,8 +48,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool useGravity = true;
-        public bool isKinematic;
 
         internal bool moved;
         internal Vector3 target;
@@ -76,7 +74,8 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider { get; private set; }
+        readonly Collider collider;
+
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
 
@@ -98,10 +97,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
-        public Vector3 point;
-
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -130,8 +125,6 @@ namespace UnityEngine
                     continue;
                 best = enter;
                 hitInfo.collider = c;
-                hitInfo.distance = enter;
-                hitInfo.point = ray.origin + ray.direction * enter;
             }
             return hitInfo.collider != null;
         }
@@ -170,13 +163,9 @@ namespace UnityEngine
                 Collider own = rb.GetComponent<Collider>();
                 Vector3 min0 = Vector3.zero, max0, min, max;
                 bool solid = own != null && own.Bounds(out min0, out max0);
-                if (rb.useGravity && !rb.isKinematic)
-                    rb.velocity += gravity * dt;
-                Vector3 p = rb.moved ? rb.target : rb.position;
+                rb.velocity += gravity * dt;
+                rb.position = (rb.moved ? rb.target : rb.position) + rb.velocity * dt;
                 rb.moved = false;
-                if (!rb.isKinematic)
-                    p += rb.velocity * dt;
-                rb.position = p;
                 if (!solid || !own.Bounds(out min, out max))
                     continue;
                 foreach (Collider c in all)

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 
         public void Invoke()
         {
@@ -48,9 +47,8 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; private set; }
 
+        /// <summary>Always null: the host selects nothing.</summary>
         public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 
         void Awake() { current = this; }
     }

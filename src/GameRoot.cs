@@ -127,7 +127,6 @@ public class GameRoot : MonoBehaviour
     void Func_开始游戏()
     {
         Cur_State = GameState.Game;
-        MainUIRoot.Instance.Func_setting按钮的子物体为初始状态();
         Func_显示游戏界面();
         Func_停止待机动画();
         DALTELIO_Camera.Instance.target = player.transform;
@@ -155,11 +154,12 @@ public class GameRoot : MonoBehaviour
     }
 
     /// <summary>
-    /// The start and end screens go; the bottom buttons leave the screen until the failure screen
-    /// slides them back.
+    /// The settings menu closes, the start and end screens go; the bottom buttons leave the screen
+    /// until the failure screen slides them back.
     /// </summary>
     void Func_显示游戏界面()
     {
+        MainUIRoot.Instance.Func_setting按钮的子物体为初始状态();
         foreach (GameObject go in MainUIRoot.Instance.UI_Start)
         {
             go.SetActive(false);
@@ -237,7 +237,6 @@ public class GameRoot : MonoBehaviour
     void Func_回到起点(Vector3 pos)
     {
         Cur_State = GameState.Game;
-        MainUIRoot.Instance.Func_setting按钮的子物体为初始状态();
         Func_显示游戏界面();
 
         Func_停止待机动画();
@@ -267,10 +266,6 @@ public class GameRoot : MonoBehaviour
     public void Func_下一关()
     {
         GamePref.sInstance.CurrentLevel += 1;
-        count_存盘点 = 0;
-        speed_通过存盘点的速度 = 0;
-        Count_失败次数 = 0;
-
         Map last = cur_new_map[cur_new_map.Length - 1];
         StartCoroutine(Func_清除旧关卡(tiles));
         Func_生成关卡(last.arr[last.arr.Length - 1]);
@@ -300,9 +295,6 @@ public class GameRoot : MonoBehaviour
         {
             Destroy(go);
         }
-        count_存盘点 = 0;
-        speed_通过存盘点的速度 = 0;
-        Count_失败次数 = 0;
         Func_生成关卡(null);
 
         // A new runner: its Start finds the tutorial's hints when the level is 1 again.
@@ -332,6 +324,11 @@ public class GameRoot : MonoBehaviour
     /// </summary>
     void Func_生成关卡(Piece before)
     {
+        // A new level starts at its first checkpoint, with no stored speed and no failures.
+        count_存盘点 = 0;
+        speed_通过存盘点的速度 = 0;
+        Count_失败次数 = 0;
+
         int level = GamePref.sInstance.CurrentLevel;
         cur_new_map = new Map[Mathf.Min(2 + level / 3, 6)];
         list_list = new List<List<MonoPiece>>();

@@ -286,23 +286,6 @@ public class GameRoot : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The saved level built anew from the origin with a new runner, as after the level is reset.
-    /// </summary>
-    public void Func_重建关卡()
-    {
-        foreach (GameObject go in tiles)
-        {
-            Destroy(go);
-        }
-        Func_生成关卡(null);
-
-        // A new runner: its Start finds the tutorial's hints when the level is 1 again.
-        Destroy(player.gameObject);
-        Func_生成角色();
-        DDEvent.SendEvent(GameEventType.进入下一关, null);
-    }
-
     public void Func_jump等于true激活Hit()
     {
         foreach (MonoPiece mp in list_list[count_存盘点])

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Asks before the saved level goes back to 1. MainUIRoot pops it in; scale zero hides it.
@@ -13,7 +14,7 @@ public class ResetPanel : MonoBehaviour
     {
         GamePool.Spawn按钮点击(this);
         GamePref.sInstance.CurrentLevel = 1;
-        GameRoot.Instance.Func_重建关卡();
+        SceneManager.LoadScene(DALTELIO_SceneName.main);
         transform.localScale = Vector3.zero;
     }
 

@@ -117,6 +117,29 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ResetFromTheEndScreenStartsLevelOneAsAtAFreshStart()
+    {
+        Level(2);
+        Tap();
+        Assert.True(Until(() => Root.Cur_State == GameState.End, 20));
+        Seconds(2);
+        OpenMenu();
+        Click("reset_level");
+        Seconds(0.5f);
+        Click("confirm");
+        Frames(1);
+        Assert.Equal(GameState.StartGame, Root.Cur_State);
+        Assert.True(UI.UI_Start.All(go => go.activeSelf));
+        Assert.DoesNotContain(UI.UI_End, go => go.activeSelf);
+        Assert.Equal(new[] { "1", "0" }, new[] { UI.cur_level.text, UI.text_score.text });
+
+        Tap();
+        Assert.Equal(GameState.Game, Root.Cur_State);
+        Assert.True(Runner.ator.GetCurrentAnimatorStateInfo(0).IsName("Rolling"));
+        Assert.True(Until(() => Runner.run, 3));
+    }
+
+    [Fact]
     public void ResetCancelClosesThePanelAndKeepsTheLevel()
     {
         Level(4);

@@ -177,7 +177,7 @@ public class RunTests : GameTest
         for (int level = 1; level <= 12; level++)
         {
             GamePref.sInstance.CurrentLevel = level;
-            Root.Func_重建关卡();
+            Restart();
             Assert.Equal(System.Math.Min(2 + level / 3, 6), Root.cur_new_map.Length);
             foreach (Map map in Root.cur_new_map)
             {

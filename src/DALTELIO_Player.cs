@@ -1138,6 +1138,8 @@ public class DALTELIO_Player : MonoBehaviour
 
             GameRoot.Instance.player.run = true;
 
+            GameRoot.Instance.gameshadow.Func_设置阴影跟随的角色(GameRoot.Instance.player);
+
             GamePool.Spawn_烟幕(this).transform.position = transform.position + Vector3.up * 0.5f;
 
             Destroy(gameObject);

@@ -145,6 +145,24 @@ public class FailureTests : GameTest
     }
 
     [Fact]
+    public void SkipWithThePenguinHandsItsNewRunnerToTheShadow()
+    {
+        GamePref.sInstance.PlayerItemStr = "20000003".PadRight(30, '0');
+        Level(2, 1);
+        Root.Count_失败次数 = 19;
+        Die();
+        Click("skip");
+        DALTELIO_Player old = Runner;
+        Assert.True(Until(() => Runner.exit_start, 5));
+        Assert.NotSame(old, Runner);
+        Assert.Same(Root.gameshadow, Runner.shadow);
+        Tap();
+        Assert.True(Runner.Jump);
+        Assert.True(Until(() => Root.gameshadow.transform.localScale.x < 1, 0.5f));
+        Assert.Equal(Runner.transform.position.z, Root.gameshadow.transform.position.z, 3);
+    }
+
+    [Fact]
     public void TutorialHaltsOnEachRingWithHintsAndATapResumesIt()
     {
         StartRun();

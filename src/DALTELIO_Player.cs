@@ -1106,8 +1106,8 @@ public class DALTELIO_Player : MonoBehaviour
 
 
 
-        // The penguin is replaced with a fresh instance at the map start, and the camera is
-        // retargeted to it. All other animals reset in place.
+        // The penguin is replaced with a fresh instance at the map start that keeps the score and
+        // food so far, and the camera is retargeted to it. All other animals reset in place.
         if (type == PlayerType.penguin)
         {
             DALTELIO_Camera.Instance.follow = false;
@@ -1118,6 +1118,8 @@ public class DALTELIO_Player : MonoBehaviour
 
             GameRoot.Instance.player = Instantiate(GameRoot.Instance.Func_根据动物类型加载prefab(GameRoot.Instance.Cur_Player_Type), GameRoot.Instance.cur_map[0].pos
                 + Vector3.up * 0.5f, Quaternion.identity);
+            GameRoot.Instance.player.score = score;
+            GameRoot.Instance.player.eat_food = eat_food;
 
             DALTELIO_Camera.Instance.transform.rotation = Quaternion.Euler(new Vector3(45, 0, 0));
 
@@ -1203,6 +1205,8 @@ public class DALTELIO_Player : MonoBehaviour
         if (type == PlayerType.penguin)
         {
             GameRoot.Instance.player = Instantiate(GameRoot.Instance.Func_根据动物类型加载prefab(GameRoot.Instance.Cur_Player_Type), transform.position, transform.rotation);
+            GameRoot.Instance.player.score = score;
+            GameRoot.Instance.player.eat_food = eat_food;
 
             GameRoot.Instance.player.ator.Play("Run");
             GameRoot.Instance.player.info = GameRoot.Instance.player.ator.GetCurrentAnimatorStateInfo(0);

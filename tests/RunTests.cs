@@ -132,6 +132,19 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void PenguinsNewRunnerAtACheckpointKeepsTheScoreAndFood()
+    {
+        GamePref.sInstance.PlayerItemStr = "20000003".PadRight(30, '0');
+        Restart();
+        StartRun();
+        Assert.True(Autopilot(() => Root.count_存盘点 == 1, 60));
+        DALTELIO_Player old = Runner;
+        int[] progress = { old.score, old.eat_food };
+        Assert.True(Until(() => Runner != old, 2 / old.Speed + 0.1f));
+        Assert.Equal(progress, new[] { Runner.score, Runner.eat_food });
+    }
+
+    [Fact]
     public void LastEndCompletesTheLevelAndTheRunnerRollsOntoTheNextOne()
     {
         StartRun();

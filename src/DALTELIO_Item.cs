@@ -198,7 +198,12 @@ public class DALTELIO_Item : MonoBehaviour
     public void Func_购买vip回调(object obj)
     {
         //将_state的值赋值给state
-        state = ItemState.已打开;
+        // A selected item stays selected; the others are opened and saved so.
+        if (state != ItemState.已选中)
+        {
+            Func_修改存盘(index, ItemState.已打开);
+            state = ItemState.已打开;
+        }
 
         // The flag grows from zero to 0.4 scale with a slight overshoot.
         flag.transform.localScale = Vector3.zero;
@@ -309,7 +314,7 @@ public class DALTELIO_Item : MonoBehaviour
                 ads_text.text = Daltelio_Item_Data.dog_要求看广告的次数.ToString();
             }
             //没看满就退出，看满就解锁，加动画
-            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.dog_要求看广告的次数)
+            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.dog_要求看广告的次数 && state != ItemState.已选中)
             {
                 // The save is written before the state changes so that a restart keeps the unlock.
                 Func_修改存盘(index, ItemState.已打开);
@@ -330,7 +335,7 @@ public class DALTELIO_Item : MonoBehaviour
                 ads_text.text = Daltelio_Item_Data.owl_要求看广告的次数.ToString();
             }
             //没看满就退出，看满就解锁，加动画
-            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.owl_要求看广告的次数)
+            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.owl_要求看广告的次数 && state != ItemState.已选中)
             {
                 Func_修改存盘(index, ItemState.已打开);
                 state = ItemState.已打开;
@@ -350,7 +355,7 @@ public class DALTELIO_Item : MonoBehaviour
                 ads_text.text = Daltelio_Item_Data.rat_要求看广告的次数.ToString();
             }
             //没看满就退出，看满就解锁，加动画
-            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.rat_要求看广告的次数)
+            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.rat_要求看广告的次数 && state != ItemState.已选中)
             {
                 Func_修改存盘(index, ItemState.已打开);
                 state = ItemState.已打开;
@@ -370,7 +375,7 @@ public class DALTELIO_Item : MonoBehaviour
                 ads_text.text = Daltelio_Item_Data.turtle_要求看广告的次数.ToString();
             }
             //没看满就退出，看满就解锁，加动画
-            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.turtle_要求看广告的次数)
+            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.turtle_要求看广告的次数 && state != ItemState.已选中)
             {
                 Func_修改存盘(index, ItemState.已打开);
                 state = ItemState.已打开;
@@ -390,7 +395,7 @@ public class DALTELIO_Item : MonoBehaviour
                 ads_text.text = Daltelio_Item_Data.chicken_要求看广告的次数.ToString();
             }
             //没看满就退出，看满就解锁，加动画
-            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.chicken_要求看广告的次数)
+            if (GamePref.sInstance.LookAdsCount == Daltelio_Item_Data.chicken_要求看广告的次数 && state != ItemState.已选中)
             {
                 Func_修改存盘(index, ItemState.已打开);
                 state = ItemState.已打开;

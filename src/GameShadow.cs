@@ -41,7 +41,7 @@ public class GameShadow : MonoBehaviour
 
     /// <summary>
     /// Killing the previous tween first keeps two scale tweens from fighting; the grow-back tween
-    /// started in OnComplete is not stored, so it is not killed here.
+    /// started in OnComplete is stored too, so it is killed here as well.
     /// </summary>
     public void Func_逐渐变小后变大(float time)
     {
@@ -54,7 +54,7 @@ public class GameShadow : MonoBehaviour
 
         tw = transform.DOScale(0.5f, time).OnComplete(() =>
         {
-            transform.DOScale(1, time);
+            tw = transform.DOScale(1, time);
         });
     }
 

@@ -11,8 +11,7 @@ public class WeatherFollowPlayer : MonoBehaviour
     Vector3 start;
     public void Func_设置跟随角色(bool flag, Vector3 pos)
     {
-        // Following always turns on here; the flag argument is not read.
-        follow = true;
+        follow = flag;
         target = DALTELIO_Camera.Instance.transform;
         start = pos;
     }

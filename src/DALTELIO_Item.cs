@@ -719,10 +719,10 @@ public class DALTELIO_Item : MonoBehaviour
     float Func_获取动画时间长度(string name)
     {
         Animator smallAni = animal.GetComponent<Animator>();
-        RuntimeAnimatorController cur_animal = smallAni.runtimeAnimatorController;
+        RuntimeAnimatorController controller = smallAni.runtimeAnimatorController;
         // If no clip has the given name, index stays 0 and the first clip's length is used; a
         // controller with no clips fails here.
-        AnimationClip[] animationClips = cur_animal.animationClips;
+        AnimationClip[] animationClips = controller.animationClips;
         //播放类型和动画名称要对应，获取值和key
         int index = 0;
         //获取动画的下标

@@ -79,7 +79,7 @@ public class DALTELIO_Player : MonoBehaviour
 
     [SerializeField]private bool touched;
 
-    bool enter_timesacle;
+    bool enter_timescale;
     void Awake()
     {
         rigi = GetComponent<Rigidbody>();
@@ -247,12 +247,12 @@ public class DALTELIO_Player : MonoBehaviour
                     if (hit2.collider.tag == "timescale")
                     {
                         // The runner stops when it is within 0.05 units of the marker.
-                        // enter_timesacle keeps the pause from firing again until a tap clears it.
-                        if (Vector3.Distance(transform.position, hit2.collider.transform.position) <= 0.05f && !enter_timesacle)
+                        // enter_timescale keeps the pause from firing again until a tap clears it.
+                        if (Vector3.Distance(transform.position, hit2.collider.transform.position) <= 0.05f && !enter_timescale)
                         {
                             if (!hit2.collider.transform.parent.GetComponent<Cir_Touch>().play_com)
                             {
-                                enter_timesacle = true;
+                                enter_timescale = true;
                                 temp_speed = Speed;
                                 // Speed 0 halts FixedUpdate movement. The animator is frozen
                                 // separately because the Speed setter only scales the animator
@@ -319,7 +319,7 @@ public class DALTELIO_Player : MonoBehaviour
         {
             // During the level-1 first section, taps are ignored until the tutorial pause has been
             // reached.
-            if (GamePref.sInstance.CurrentLevel == 1 && !enter_timesacle &&
+            if (GamePref.sInstance.CurrentLevel == 1 && !enter_timescale &&
                 GameRoot.Instance.count_存盘点 == 0)
             {
                 return;
@@ -361,13 +361,13 @@ public class DALTELIO_Player : MonoBehaviour
                     // A tap at the tutorial pause resumes running at the speed stored on entering
                     // it.
                     if (GamePref.sInstance.CurrentLevel == 1 &&
-                        enter_timesacle)
+                        enter_timescale)
                     {
                         run = true;
                         Speed = temp_speed;
                         finger.Func_停住动画();
                         tap.Func_停住动画();
-                        enter_timesacle = false;
+                        enter_timescale = false;
                     }
 
                     MonoPiece mp = hit.collider.transform.parent.GetComponent<MonoPiece>();

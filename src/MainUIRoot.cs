@@ -122,9 +122,9 @@ public class MainUIRoot : MonoBehaviour
         {
             num += GameRoot.Instance.cur_new_map[i].arr.Length;
         }
-        float ger = 375/num;
+        float piece_width = 375/num;
         float x = slider.sizeDelta.x;
-        slider.sizeDelta = new Vector2(x = x + ger, 28);
+        slider.sizeDelta = new Vector2(x = x + piece_width, 28);
         // Like food, the score text is the stored score plus the event's int payload.
         text_score.text = (GamePref.sInstance.Score + (int)obj).ToString();
     }

@@ -447,8 +447,8 @@ public class DALTELIO_Item : MonoBehaviour
         tw_2 = gift.transform.DOLocalMoveY(10, 2).SetEase(Ease.Flash, 2).SetLoops(-1, LoopType.Yoyo);
     }
 
-    DG.Tweening.Tween tw_1;
-    DG.Tweening.Tween tw_2;
+    Tween tw_1;
+    Tween tw_2;
     /// <summary>
     /// Matches by reference, so only the exact objects passed count as equal.
     /// </summary>

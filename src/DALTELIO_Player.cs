@@ -283,9 +283,7 @@ public class DALTELIO_Player : MonoBehaviour
                     {
                         if (!mp.touch.play_cir && !mp.touch.play_com)
                         {
-                            float speed = Speed;
-
-                            float time = 0.5f / speed;
+                            float time = 0.5f / Speed;
 
                             mp.touch.Func_循环动画(time);
                         }
@@ -1017,11 +1015,9 @@ public class DALTELIO_Player : MonoBehaviour
     public IEnumerator Func_开始界面动画()
     {
         string[] strs = new string[] { "Rolling", "Idle2", "Idle1" };
-        int first_index = 0;
-
         // The menu idle animation picks clips at random and never repeats the previous one.
-        // "Success" is not in the array, so the Spawn動物2 branch cannot be reached.
-        first_index = Random.Range(0, 3);
+        // "Success" is not in the array, so the Spawn动物2 branch cannot be reached.
+        int first_index = Random.Range(0, 3);
 
         int record_index = 0;
 
@@ -1240,9 +1236,7 @@ public class DALTELIO_Player : MonoBehaviour
         run = false;
         if (type == PlayerType._0 || type == PlayerType.Dog || type == PlayerType.Owl || type == PlayerType.Rat || type == PlayerType.Turtle || type == PlayerType.penguin)
         {
-            float time = 2;
-
-            time = Func_获取动画时间长度("Rolling");
+            float time = Func_获取动画时间长度("Rolling");
 
             rigi.DOMove(GameRoot.Instance.cur_new_map[GameRoot.Instance.count_存盘点].arr[0].pos + Vector3.up * 0.5f, time);
             rigi.DORotate(Vector3.up * 90, time).SetEase(Ease.Linear).OnPlay(() =>
@@ -1257,9 +1251,7 @@ public class DALTELIO_Player : MonoBehaviour
         }
         else
         {
-            float time = 2;
-
-            time = Func_获取动画时间长度("Jump");
+            float time = Func_获取动画时间长度("Jump");
 
             rigi.DOMove(GameRoot.Instance.cur_new_map[GameRoot.Instance.count_存盘点].arr[0].pos + Vector3.up * 0.5f, time);
             rigi.DORotate(Vector3.up * 90, time).SetEase(Ease.Linear).OnPlay(() =>

@@ -123,8 +123,7 @@ public class MainUIRoot : MonoBehaviour
             num += GameRoot.Instance.cur_new_map[i].arr.Length;
         }
         float piece_width = 375/num;
-        float x = slider.sizeDelta.x;
-        slider.sizeDelta = new Vector2(x = x + piece_width, 28);
+        slider.sizeDelta = new Vector2(slider.sizeDelta.x + piece_width, 28);
         // Like food, the score text is the stored score plus the event's int payload.
         text_score.text = (GamePref.sInstance.Score + (int)obj).ToString();
     }
@@ -381,7 +380,7 @@ public class MainUIRoot : MonoBehaviour
     }
     /// <summary>
     /// Snaps the menu to its closed state at once with no animation, matching the closed state that
-    /// 392 tweens toward.
+    /// Func_点击设置按钮 tweens toward.
     /// </summary>
     public void Func_setting按钮的子物体为初始状态()
     {
